@@ -9,6 +9,12 @@ public class LevelManager : MonoBehaviour {
 
   
 
+    // Runs before any brick's Start, so that each game counts only its own bricks
+    void Awake()
+    {
+        Brick.breakableCount = 0;
+    }
+
     void Start()
     {
         _pool = GameObject.Find("Particles").GetComponent<ExplosionPool>();
