@@ -6,7 +6,7 @@ using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine;
-#pragma warning disable CS0660, CS0661
+#pragma warning disable CS0660, CS0661, CS9113
 
 public class Object
 {
@@ -174,8 +174,7 @@ public class Rigidbody2D : Component
     // of least overlap, then OnCollisionEnter2D. Both objects get the message.
     void Meet(BoxCollider2D own, BoxCollider2D other)
     {
-        var d = transform.position - other.transform.position;
-        float dx = d.x, dy = d.y;
+        float dx = transform.position.x - other.transform.position.x, dy = transform.position.y - other.transform.position.y;
         float ox = (own.size.x + other.size.x) / 2 - Math.Abs(dx), oy = (own.size.y + other.size.y) / 2 - Math.Abs(dy);
         if (ox <= 0 || oy <= 0) { touching.Remove((own, other)); return; }
         if (!touching.Add((own, other))) return;
@@ -266,9 +265,9 @@ public static class Debug
     public static void LogError(object message) => Console.Error.WriteLine(message);
 }
 
-public class HeaderAttribute(string header) : Attribute { public readonly string header = header; }
+public class HeaderAttribute(string header) : Attribute;
 
-public class TooltipAttribute(string tooltip) : Attribute { public readonly string tooltip = tooltip; }
+public class TooltipAttribute(string tooltip) : Attribute;
 
 public struct Vector2(float x, float y)
 {
