@@ -1,7 +1,7 @@
 /*
  * Moves the paddle along x each frame and keeps its y. Update either follows the first touch,
  * mapped to world space through the main camera, or, with autoPlay on, tracks the ball found at
- * Start within minX and maxX.
+ * Start; either way x stays within minX and maxX.
  */
 using UnityEngine;
 
@@ -88,7 +88,7 @@ public class Paddle : MonoBehaviour
 
             FingerPosition = Camera.main.ScreenToWorldPoint(FingerPosition);
 
-            paddlePos = new Vector3(FingerPosition.x, _transform.position.y, 0f);
+            paddlePos = new Vector3(Mathf.Clamp(FingerPosition.x, minX, maxX), _transform.position.y, 0f);
 
             _transform.position = paddlePos;
         }
