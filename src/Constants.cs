@@ -10,7 +10,7 @@ public class Constants {
 
     public static string GetAspectRatio(){
         // This method allows a particular ratio to be return according to the current value of WIDTH i.e HEIGHT
-        float ratio = ((float)Screen.height / (float)Screen.width);
+        float ratio = (float)Screen.height / Screen.width;
 
         if (ratio >= 2f)
         {

@@ -45,7 +45,7 @@ public class ExplosionPool : MonoBehaviour {
 
         for (int i = 0; i < poolAmount; i++)
         {
-            _objGO = Instantiate(pooledObject) as GameObject;
+            _objGO = Instantiate(pooledObject);
             _objGO.transform.parent = _myTransform;
             _objGO.SetActive(false);
             pool.Add(_objGO);
@@ -71,7 +71,7 @@ public class ExplosionPool : MonoBehaviour {
 
         if (willGrow)
         {
-            _objGO = Instantiate(pooledObject) as GameObject;
+            _objGO = Instantiate(pooledObject);
             _objGO.transform.parent = _myTransform;
 
             pool.Add(_objGO);

@@ -82,7 +82,7 @@ public class Paddle : MonoBehaviour
         {
             paddlePos = new Vector3(0.5f, _transform.position.y, 0f);
 
-            FingerPosition = (Vector3)Input.GetTouch(0).position;
+            FingerPosition = Input.GetTouch(0).position;
             // z is zeroed before conversion, and the converted z is then replaced by 0 below.
             FingerPosition.z = 0f;
 
