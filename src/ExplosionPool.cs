@@ -18,7 +18,6 @@ public class ExplosionPool : MonoBehaviour {
 
 
     private List<GameObject> pool;
-    private GameObject _myGO;
     private Transform _myTransform;
     private GameObject _objGO;
 
@@ -38,7 +37,6 @@ public class ExplosionPool : MonoBehaviour {
         if (_arePooledObjectsInstantiated)
             return;
 
-        _myGO = gameObject;
         _myTransform = transform;
 
         pool = new List<GameObject>();

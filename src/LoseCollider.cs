@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class LoseCollider : MonoBehaviour {
 
-    private LevelManager levelManager;
 
 
 
