@@ -56,7 +56,7 @@ public class Brick : MonoBehaviour {
             breakableCount--;
 
 
-            levelManager.BrickDestoyed();
+            levelManager.BrickDestroyed();
 
 
             PuffSmoke();

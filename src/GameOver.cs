@@ -21,7 +21,7 @@ public class GameOver : MonoBehaviour
             Win();
         }
         else {
-            Loose();
+            Lose();
         }
 
 
@@ -49,7 +49,7 @@ public class GameOver : MonoBehaviour
         Title.text = "You beat Arkalove!!!";
     }
 
-    public void Loose()
+    public void Lose()
     {
 
         Particles.Stop();

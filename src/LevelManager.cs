@@ -18,7 +18,7 @@ public class LevelManager : MonoBehaviour {
     void Start()
     {
         _pool = GameObject.Find("Particles").GetComponent<ExplosionPool>();
-        InvokeRepeating("RestPool", 0, 3);
+        InvokeRepeating("ResetPool", 0, 3);
     }
 
 	public static void LoadLevel(string name){
@@ -31,7 +31,7 @@ public class LevelManager : MonoBehaviour {
 	}
 
 
-    public void BrickDestoyed()
+    public void BrickDestroyed()
     {
         if (Brick.breakableCount <= 0)
         {
@@ -52,7 +52,7 @@ public class LevelManager : MonoBehaviour {
 
 
 
-    private void RestPool()
+    private void ResetPool()
     {
         _pool.ResetPool();
     }
